@@ -22,6 +22,7 @@ public class ArrowManager : MonoBehaviour
     private Vector3 posBegin;
     private float camWidthMax;
     private Vector3 pos;
+    private Coroutine hideArrow;
 
     public static ArrowManager Instance
     {
@@ -71,8 +72,9 @@ public class ArrowManager : MonoBehaviour
         trans.DOMove(pos, 0.05f);
         // Stopping before starting restarts the hide timer, so repeated deploys keep the arrow
         // visible for 1.5s after the last one.
-        StopCoroutine(EncryptManager.decode("PBsFC28fEwEf"));
-        StartCoroutine(EncryptManager.decode("PBsFC28fEwEf"));
+        if (hideArrow != null)
+            StopCoroutine(hideArrow);
+        hideArrow = StartCoroutine(HideArrow());
     }
 
     /// <summary>

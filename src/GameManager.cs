@@ -49,7 +49,7 @@ public class GameManager : MonoBehaviour
         // when Start checks affordability.
         MapUtils.ResetMap();
         LoadTowers();
-        StartCoroutine(EncryptManager.decode("JwYAHFoqAAMN"));
+        StartCoroutine(StartGame());
         GameContext.Instance.SetGameState(GameContext.MAIN_GAME);
 
 		SoundManager.Instance.StopAllMusic();
@@ -103,9 +103,8 @@ public class GameManager : MonoBehaviour
                     ModeWave.Instance.StartWave();
                 }
                 LevellManager.Instance.StartGame();
-                // Stopping by name ends the loop only if it was started by the same name in Awake;
-                // otherwise the while(true) would tick on below zero.
-                StopCoroutine(EncryptManager.decode("JwYAHFoqAAMN"));
+                // Leaving the loop ends the countdown, so it never ticks on below zero.
+                yield break;
             }
         }
     }

@@ -13,10 +13,9 @@ public class LoadingManager : MonoBehaviour
 
 	private void Start()
 	{
-        StartCoroutine(EncryptManager.decode("OB0ACkcDBj0cTxoB"));
-		// Invoke resolves the method by name, so the decoded string must match a method on this
-		// class.
-		Invoke(EncryptManager.decode("JwYAHFoqAAMN"), 2.5f);
+        StartCoroutine(LoadingStart());
+		// StartGame runs after 2.5 s of game time.
+		DG.Tweening.DOTween.Sequence().AppendInterval(2.5f).AppendCallback(StartGame);
 	}
 
 	private void StartGame()

@@ -45,6 +45,7 @@ public class MapManager : MonoBehaviour
     private LevelData.Wave[] waves;
     private int indexSpawn;
     private int troopNumber;
+    private Coroutine checkEndWave;
 
     /// <summary>
     /// Starts the first wave at once and then polls for wave end once a second.
@@ -54,7 +55,7 @@ public class MapManager : MonoBehaviour
         this.waves = waves;
         indexSpawn = 0;
         NextWave(indexSpawn);
-        StartCoroutine(EncryptManager.decode("NxoEDUUoDwo/Tx4Q"));
+        checkEndWave = StartCoroutine(CheckEndWave());
     }
 
     private void NextWave(int index)
@@ -113,7 +114,7 @@ public class MapManager : MonoBehaviour
             {
                 troopNumber = 1;
                 // next wave
-                StartCoroutine(EncryptManager.decode("NxoEDUUjBBYcfRgUGQk="));
+                StartCoroutine(CheckNextSpawn());
             }
         }
     }
@@ -136,7 +137,7 @@ public class MapManager : MonoBehaviour
         }
         else
         {
-            StopCoroutine(EncryptManager.decode("NxoEDUUoDwo/Tx4Q"));
+            StopCoroutine(checkEndWave);
         }
     }
 

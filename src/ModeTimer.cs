@@ -41,7 +41,7 @@ public class ModeTimer : MonoBehaviour
     {
         txtNumberKill.gameObject.SetActive(true);
         txtNumberKill.text = string.Empty + EncryptManager.decode("PxsNAg5dQUFI") + LevellManager.Instance.levelData.kill;
-        StartCoroutine(EncryptManager.decode("IQIFD1oINQcFSxo="));
+        StartCoroutine(UpdateTimer());
     }
 
     public void UpdateNumberKill()

@@ -79,9 +79,7 @@ public class TowerSound : MonoBehaviour
             return;
         IsPlayGunMachine = true;
         SoundManager.Instance.PlaySound(EncryptManager.decode("AB0WC1wyBg8cQgEbCTgSGxMLcQEOARhxWEQ="), 0.32f);
-        // The coroutine is started by name, so that string must match a coroutine method on this
-        // class.
-        StartCoroutine(EncryptManager.decode("MwcPI08OCQcGSzsaGwkQ"));
+        StartCoroutine(GunMachineSound());
     }
 
     IEnumerator GunMachineSound()
@@ -97,7 +95,7 @@ public class TowerSound : MonoBehaviour
             return;
         IsPlayRocket = true;
         SoundManager.Instance.PlaySound(EncryptManager.decode("AB0WC1wyEwELRQ0BMQEdAAQxHlw="), 0.3f);
-        StartCoroutine(EncryptManager.decode("Jh0CBUsZMgEdQAw="));
+        StartCoroutine(RocketSound());
     }
 
     IEnumerator RocketSound()
@@ -113,7 +111,7 @@ public class TowerSound : MonoBehaviour
             return;
         IsThunder = true;
         SoundManager.Instance.PlaySound(EncryptManager.decode("GBsGBloDCAAPcRIUHjhEQA=="), 0.4f);
-        StartCoroutine(EncryptManager.decode("IBoUAEoIEz0HWwYR"));
+        StartCoroutine(ThunderSound());
     }
 
     IEnumerator ThunderSound()

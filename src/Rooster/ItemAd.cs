@@ -78,13 +78,9 @@ namespace Rooster
             SetTexture(gameAd);
         }
 
-        /// <summary>
-        /// Starts the coroutine by name, so the name passed in must stay in step with the Reload
-        /// method.
-        /// </summary>
         public void ReloadAd()
         {
-            StartCoroutine(EncryptManager.decode("JhcNAU8J"));
+            StartCoroutine(Reload());
         }
 
         IEnumerator Reload()
