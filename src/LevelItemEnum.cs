@@ -1,0 +1,9 @@
+/// <summary>
+/// State of a level button on the map.
+/// </summary>
+public enum LevelItemEnum
+{
+    LOCK,
+    PLAY,
+    CLEAR
+}

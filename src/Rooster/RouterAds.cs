@@ -1,0 +1,10 @@
+namespace Rooster
+{
+    /// <summary>
+    /// Ad server routes, relative to the HTTP client's base url.
+    /// </summary>
+    public class RouterAds
+    {
+        public static string GET_MOREGAMES = "moregames";
+    }
+}
