@@ -27,6 +27,8 @@ public class ModeWave : MonoBehaviour
 		}
 	}
 
+	public int NumberLife { get { return numberLife; } }
+
 	public void Init()
 	{
 		numberLife = LevellManager.Instance.levelData.life;
