@@ -66,6 +66,8 @@ public class PanelUpgrade : MonoBehaviour
 		if (towerPref.number_upgrade == 3 || GameSharedPref.GetCoin() < towerUpgrade.cost)
 			return;
 		
+		// UpdateText moves towerUpgrade on to the next upgrade, so this one's cost is kept first.
+		float cost = towerUpgrade.cost;
 		towerPref.number_upgrade++;
 		// Upgrade values are percent points: an attack of 25 adds 0.25. A lower attack interval is
 		// faster.
@@ -85,7 +87,8 @@ public class PanelUpgrade : MonoBehaviour
 		UpdateText();
 		ShowStar();
 		
-		GameSharedPref.SetCoin((int) (GameSharedPref.GetCoin() - towerUpgrade.cost));
+		// SetCoin adds the change it is given, so the cost goes in negative.
+		GameSharedPref.SetCoin((int) (-cost));
 	}
 	
 	public void UpdateText()

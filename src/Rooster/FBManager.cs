@@ -57,7 +57,7 @@ namespace Rooster
 
         /// <summary>
         /// Runs for every received notification, whatever its content or whether the app is in the
-        /// foreground, and sets the coin total to 1000 rather than adding to it.
+        /// foreground, and adds 1000 coins (SetCoin adds the amount it is given).
         /// </summary>
         static void HandleNotification(string message, Dictionary<string, object> additionalData, bool isActive)
         {
