@@ -32,11 +32,12 @@ public static class Scenes
     }
 
     /// <summary>
-    /// The parts every scene has; returns the UI root.
+    /// The parts every scene has (game context, achievements, confirm dialog); returns the UI root.
     /// </summary>
     private static Transform Common()
     {
         Make.Add<GameContext>("GameContext", null);
+        Make.Add<AchivementManager>("AchivementManager", null);
         Transform ui = Make.Obj("UIRoot", null).transform;
         Make.Confirm(ui);
         return ui;
