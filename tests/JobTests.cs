@@ -1,0 +1,318 @@
+using System.IO;
+using System.Linq;
+using Rooster;
+using UnityEngine;
+using Xunit;
+
+/// <summary>One test a job of DESIGN section 6, driven through the console host.</summary>
+public class JobTests : GameTest
+{
+    [Fact]
+    public void J01_LoadingAnimatesThenOpensMap()
+    {
+        Start("Loading");
+        UILabel label = Find<LoadingManager>().txtLoading;
+        Assert.Equal(D("OB0ACkcDBg=="), label.text);
+        Do("wait 0.2");
+        Assert.Equal(D("OB0ACkcDBkA="), label.text);
+        Goes("Loading", "wait 1.9");
+        Goes(Constants.WORLD_SCENE, "wait 0.2");
+    }
+
+    [Fact]
+    public void J02_MapDefaultsLevelsBadgeAndExit()
+    {
+        GameSharedPref.SetMaxLevel();
+        GameSharedPref.SetCurrentLevel(1);
+        GameSharedPref.SetStar(2);
+        PlayerPrefs.SetInt(AchivementManager.EquipTesla, 1);
+        Start(Constants.WORLD_SCENE);
+        Assert.Equal(500, Coins);
+        Assert.Equal(new[] { Default }, GameSharedPref.GetTowerBuyList());
+        Assert.Equal(new[] { Default }, GameSharedPref.GetTowerSelectionList());
+        Assert.True(SoundManager.Instance.IsMusicOn && SoundManager.Instance.IsSoundOn && SettingManager.Instance.IsOnDrag && !SettingManager.Instance.VibrateOn());
+        GameObject level1 = GameObject.Find("Level1");
+        Assert.Equal(D("GBcXC0IyCBoNQzcWAgIVAA=="), level1.GetComponent<UISprite>().spriteName);
+        Assert.Equal(2, level1.transform.FindChild(D("BwYAHA==")).Cast<Transform>().Count(s => s.gameObject.activeSelf));
+        Assert.Equal(D("GBcXC0IyCBoNQzcFAgYN"), GameObject.Find("Level2").GetComponent<UISprite>().spriteName);
+        Assert.Null(GameObject.Find("Level3"));
+        Do("click BtnExit");
+        Assert.Equal(D("NQAETlcCFE4bWxoQTgIMGxVOSQwMC1c="), PopupConfirm.Instance.txtMessage.text);
+        Do("click ConfirmNo", "wait 0.5");
+        Assert.False(Shown(PopupConfirm.Instance) || Engine.Records.Contains("Application.Quit"));
+        Do("key escape");
+        Assert.True(Shown(PopupConfirm.Instance));
+        Do("click ConfirmYes");
+        Assert.Contains("Application.Quit", Engine.Records);
+        UIMapManager map = Find<UIMapManager>();
+        Assert.True(map.noticeObj.activeSelf);
+        Assert.Equal("1", map.txtNotification.text);
+    }
+
+    [Fact]
+    public void J03_LevelAndModeLeadToSelection()
+    {
+        Start(Constants.WORLD_SCENE);
+        Do("click Level1", "wait 0.5");
+        Assert.Equal(-280f, Find<PanelGameMode>().gridGameMode.transform.localPosition.y, 2);
+        Goes(Constants.UPGRADE_SCENE, "click ModeTough");
+        Assert.Equal((1, 2), (GameSharedPref.GetCurrentLevel(), GameSharedPref.GetCurrentMode()));
+    }
+
+    [Fact]
+    public void J04_BuyEquipWarnUnequipSkipOrShop()
+    {
+        Choose(1);
+        Do("click 1 OnButtonBuyClick");
+        Assert.Equal(200, Coins);
+        Assert.Equal(new[] { Default, "TowerFrozen" }, GameSharedPref.GetTowerSelectionList());
+        Do("click 0" + D("AB0WC1w=") + " OnIconClick");
+        Assert.Equal(D("IBoAGg46BA8YQQZVBxRUFxAbRx0RCwwOCRkcAhUWGEA="), PopupConfirm.Instance.txtMessage.text);
+        Do("click ConfirmYes", "click TowerFrozen", "wait 0.5", "click " + Default, "wait 0.5");
+        Assert.Equal(new[] { Default }, GameSharedPref.GetTowerSelectionList());
+        Do("click BtnSkipTutorial");
+        Assert.False(GameSharedPref.IsTutorial() || Find<SelectionManager>().tutorial.activeSelf);
+        Goes(Constants.SHOP_SCENE, "click 2 OnButtonBuyClick");
+        Assert.Equal(200, Coins);
+    }
+
+    [Fact]
+    public void J05_UpgradeBoughtSavedAndUsedInPlay()
+    {
+        Choose(1);
+        Assert.Single(Find<UpgradesManager>().gridTower.transform.Cast<Transform>());
+        Do("click BtnUpgrade");
+        Assert.Equal(400, Coins);
+        TowerPref saved = GameSharedPref.GetTowerData().tower_power.Single(p => p.name == Default);
+        Assert.Equal((1, 4.8f), (saved.number_upgrade, saved.attack));
+        Do("click BtnPlay", "drag 0 1");
+        Assert.Equal(4.8f, Find<TowerAI>().attack);
+    }
+
+    [Fact]
+    public void J06_MenuButtonsAndEscape()
+    {
+        Choose(1);
+        Goes(Constants.SHOP_SCENE, "click BtnAddMoney");
+        Goes(Constants.UPGRADE_SCENE, "click BtnBack");
+        Goes(Constants.WORLD_SCENE, "key escape");
+        Goes(Constants.WORLD_SCENE, "click Level1", "click ModeCasual", "click BtnBack");
+        Goes(Constants.GAME_SCENE, "click Level1", "click ModeCasual", "click BtnPlay");
+    }
+
+    [Fact]
+    public void J07_WaveLevelBuildShootWinOrLose()
+    {
+        Play(1);
+        GameManager game = GameManager.Instance;
+        Do("wait 1");
+        Assert.Equal("4", game.txtFieldRunnerTimer.text);
+        Do("drag 0 1", "drag 0 2", "drag 0 3");
+        Assert.Equal("50", game.txtCostGame.text);
+        Assert.True(MapUtils.GetAllSelectAreas()[2].isPut);
+        Assert.Equal(Default + D("KxYIHU8PDQsM"), game.panelTower.GetChild(0).GetComponent<tk2dSprite>().CurrentSpriteName);
+        Do("wait 5");
+        Vector3 enemy = GameObject.FindGameObjectsWithTag(Tags.ENEMY).Single().transform.position;
+        Assert.Equal(1.6f, enemy.y, 2);
+        Assert.Equal(1.6f, Find<ArrowManager>().transform.position.y, 2);
+        Do("wait 60");
+        Assert.True(game.totalPoint > 0 && int.Parse(game.txtCostGame.text) > 50);
+        Assert.True(Shown(PopupVictory.Instance));
+        Assert.Equal(1, GameSharedPref.GetMaxLevel());
+        Assert.InRange(GameSharedPref.GetStar(1), 1, 3);
+        Goes(Constants.WORLD_SCENE, "click VictoryMap");
+        Assert.NotNull(GameObject.Find("Level2"));
+        Goes(Constants.GAME_SCENE, "click Level1", "click ModeHeroic", "click BtnPlay", "wait 60");
+        Assert.True(ModeWave.Instance.NumberLife <= 0 && Shown(PopupLose.Instance) && !Shown(PopupVictory.Instance));
+    }
+
+    [Fact]
+    public void J08_TimerLevelWinsOrLosesAtZero()
+    {
+        Play(5);
+        ModeTimer timer = ModeTimer.Instance;
+        Assert.Equal("01:05", timer.txtTimer.text);
+        Do("wait 10");
+        Assert.Equal("01:00", timer.txtTimer.text);
+        Do("wait 62");
+        Assert.True(Shown(PopupLose.Instance));
+        Goes(Constants.GAME_SCENE, "click LoseReplay", "drag 0 1", "drag 0 2", "wait 72");
+        Assert.True(Shown(PopupVictory.Instance));
+        Assert.Equal((5, 3), (GameSharedPref.GetMaxLevel(), GameSharedPref.GetStar(5)));
+    }
+
+    [Fact]
+    public void J09_AirStrikeChargesThenClearsField()
+    {
+        Play(16);
+        AtomicBomb bomb = AtomicBomb.Instance;
+        Do("drag 0 1", "drag 0 2", "drag 0 3");
+        Assert.False(bomb.txtFire.activeSelf);
+        Do("drag 0 4", "wait 10");
+        Assert.True(bomb.txtFire.activeSelf);
+        Assert.NotEmpty(GameObject.FindGameObjectsWithTag(Tags.ENEMY));
+        Do("click AirStrike OnMouseDown", "wait 1.8");
+        Assert.Empty(GameObject.FindGameObjectsWithTag(Tags.ENEMY));
+    }
+
+    [Fact]
+    public void J10_ShopUnpaidFailsPaidAddsCoins()
+    {
+        Start(Constants.SHOP_SCENE);
+        Do("click ShopItem1");
+        Assert.Equal(D("JAcTDUYMEgtIaAkcAgIQUw=="), PopupConfirm.Instance.txtMessage.text);
+        Assert.Equal(0, Coins);
+        Do("click ConfirmYes");
+        OnePF.OpenIAB.AnswerPaid = true;
+        try
+        {
+            Do("click ShopItem2");
+        }
+        finally
+        {
+            OnePF.OpenIAB.AnswerPaid = false;
+        }
+        Assert.Equal(3000, Coins);
+        Assert.Equal("3000$", Find<ShopManager>().txtMoney.text);
+        Assert.Contains("OpenIAB: consumeProduct coins_2", Engine.Records);
+    }
+
+    [Fact]
+    public void J11_TowerInfoListsTowersCheapestFirst()
+    {
+        Start(Constants.WORLD_SCENE);
+        Do("click BtnTowerInfo");
+        Assert.Equal(Prefabs.Towers.OrderBy(t => t.buyCost).Select(t => t.towerName), Object.FindObjectsOfType<TowerInfoItem>().Select(i => i.txtTowerName.text));
+        Goes(Constants.WORLD_SCENE, "click BtnBack");
+    }
+
+    [Fact]
+    public void J12_SettingsSavedAndResetOnlyOutsideGame()
+    {
+        PlayerPrefs.SetInt(AchivementManager.Robot, 5);
+        Start(Constants.WORLD_SCENE);
+        GameSharedPref.SetCoin(100);
+        Do("click BtnSetting", "click Music", "click Sound", "click GridAlways", "click Vibrate");
+        Assert.False(SoundManager.Instance.IsMusicOn || SoundManager.Instance.IsSoundOn);
+        Assert.True(SettingManager.Instance.IsAlways && SettingManager.Instance.VibrateOn());
+        Assert.Contains("Vibrate", Engine.Records);
+        Do("click ResetProgress", "click ConfirmYes");
+        Assert.Equal(500, Coins);
+        Assert.False(PlayerPrefs.HasKey(AchivementManager.Robot));
+        Do("click Level1", "click ModeCasual", "click BtnPlay", "click BtnGameSettings", "click ResetProgress", "click PopupSettings OnClickResetProgress");
+        Assert.False(Shown(PopupConfirm.Instance));
+    }
+
+    [Fact]
+    public void J13_AchievementsCountedListedClaimedOnce()
+    {
+        PlayerPrefs.SetInt(AchivementManager.GetVictory, 19);
+        Play(1);
+        Do("drag 0 1", "drag 0 2", "wait 60");
+        Assert.Equal(20, PlayerPrefs.GetInt(AchivementManager.GetVictory));
+        Assert.True(PlayerPrefs.GetInt(AchivementManager.Infantry) > 0);
+        Do("click VictoryMap", "click BtnAchievement");
+        int coins = Coins;
+        Do("click Achievement32", "click Achievement32");
+        Assert.Equal(coins + 2000, Coins);
+        Assert.Equal("20/20", GameObject.Find("Achievement32").GetComponent<AchievementItem>().txtProgress.text);
+    }
+
+    [Fact]
+    public void J14_LeaderboardSignInRefusedNothingSent()
+    {
+        GameSharedPref.SetCurrentLevel(1);
+        GameSharedPref.SetStar(3);
+        Start(Constants.WORLD_SCENE);
+        Do("click BtnLeaderBoard");
+        Assert.Equal(2, Engine.Records.Count(r => r == "Social: Authenticate (not signed in)"));
+        Assert.DoesNotContain(Engine.Records, r => r.StartsWith("PlayGames: Show") || r.StartsWith("Social: Report"));
+    }
+
+    [Fact]
+    public void J15_FacebookInviteAndPushReward()
+    {
+        Start(Constants.WORLD_SCENE);
+        Do("click BtnFacebook", "push hello");
+        Assert.Contains("RenbeDor: InviteFB", Engine.Records);
+        Assert.Equal(1500, Coins);
+        Assert.Equal(D("LR0UTlwIAgsBWA0RTg==") + 1000 + D("VBEOB0Ae"), PopupConfirm.Instance.txtMessage.text);
+    }
+
+    [Fact]
+    public void J16_MoreGamesAndAdSlotFromAdServer()
+    {
+        string dir = Directory.CreateTempSubdirectory().FullName;
+        string url = AdServer.Start(dir);
+        try
+        {
+            string Ad(string id) => "{\"_id\":\"" + id + "\",\"gameName\":\"G" + id + "\",\"icon\":\"" + url + "i.png\",\"smallImageUrl\":\"" + url + "s.png\",\"url\":\"http://example.invalid/" + id + "\"}";
+            File.WriteAllText(Path.Combine(dir, "moregames.json"), "{\"status\":true,\"data\":[" + Ad("a1") + "," + Ad("a2") + "]}");
+            Start("MoreGames", url);
+            Assert.Equal(new[] { "Ga1", "Ga2" }, Object.FindObjectsOfType<MoreGameItem>().Select(i => i.txtName.text));
+            Do("click MoreGameItem");
+            Assert.Equal(new[] { "RoosterAds: PutClickInMoreGame a1", "OpenURL http://example.invalid/a1" }, Engine.Records.TakeLast(2));
+            Goes(Constants.WORLD_SCENE, "click BtnBack");
+            ItemAd slot = Find<ItemAd>();
+            Assert.Equal("a1", slot.gameAd._id);
+            Assert.NotNull(slot.GetComponent<UITexture>().mainTexture);
+            Do("wait 12", "click AdSlot");
+            Assert.Equal(new[] { "RoosterAds: PutClickAd a2", "OpenURL http://example.invalid/a2" }, Engine.Records.TakeLast(2));
+        }
+        finally
+        {
+            AdServer.Stop();
+            Directory.Delete(dir, true);
+        }
+    }
+
+    [Fact]
+    public void J17_SavedListsAndStatsSurviveScenes()
+    {
+        Choose(1);
+        Do("click 1 OnButtonBuyClick", "click BtnBack", "click Level1", "click ModeCasual");
+        string[] towers = { Default, "TowerFrozen" };
+        Assert.Equal(towers, GameSharedPref.GetTowerBuyList());
+        Assert.Equal(towers, GameSharedPref.GetTowerSelectionList());
+        SelectionManager selection = Find<SelectionManager>();
+        Assert.Equal(towers, selection.selectionItemList.Where(s => s.HasPut).Select(s => s.towerAI.towerAnim));
+        Assert.Equal("200$", selection.txtMoney.text);
+        TowerPref[] saved = GameSharedPref.GetTowerData().tower_power;
+        Assert.Equal(Prefabs.Towers.Select(t => (t.towerAnim, t.timeImpact)), saved.Select(p => (p.name, p.time_impact)));
+    }
+
+    [Fact]
+    public void J18_HiddenSceneNameEncodesBack()
+    {
+        Start("Loading");
+        Do("wait 3");
+        Assert.Equal("Ix0TAko+AgsGSw==", EncryptManager.encode(Engine.SceneName));
+        Assert.Equal(Engine.SceneName, EncryptManager.decode(EncryptManager.encode(Engine.SceneName)));
+    }
+
+    [Fact]
+    public void J19_LevelFileAndTowerDataReadAsJson()
+    {
+        Play(1, "ModeTough");
+        LevelData level = LevellManager.Instance.levelData;
+        Assert.Equal((250, 8, 0, "Map1"), (level.cost, level.life, level.mode, level.map_name));
+        Assert.Equal(new[] { 4, 6 }, level.waves.Select(w => w.troops.Sum(t => t.number)));
+        Assert.Equal("250", GameManager.Instance.txtCostGame.text);
+        Assert.Equal(5, GameSharedPref.GetTowerData().tower_power.Length);
+    }
+
+    [Fact]
+    public void J20_TowerTestTurnsGunAndPicksFrame()
+    {
+        GameObject go = new GameObject("TowerTest");
+        tk2dSpriteAnimator anim = go.AddComponent<tk2dSpriteAnimator>();
+        TowerTest test = go.AddComponent<TowerTest>();
+        test.gun = new GameObject("Gun").transform;
+        test.target = new GameObject("Target").transform;
+        test.target.position = new Vector3(1, 1, 0);
+        Engine.Run(1);
+        float z = test.gun.localEulerAngles.z;
+        Assert.Equal(315f, z, 1);
+        Assert.Equal(36 - (int)Mathf.Round(z / 10f) % 36, anim.CurrentFrame);
+    }
+}
