@@ -27,6 +27,7 @@ public abstract class GameTest : IDisposable
     protected static readonly string Default = D("IB0WC1wgAA0ARwYQ");
     protected static string D(string s) => EncryptManager.decode(s);
     protected static int Coins => GameSharedPref.GetCoin();
+    protected static GameObject Grid => MapManager.Instance.transform.FindChild("Grid").gameObject;
     protected static T Find<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
     protected static bool Shown(Component popup) => popup.GetComponent<TweenAlpha>().value > 0;
     protected static void Start(string scene, string ads = null) => Assert.True(Program.Start(scene, ads));

@@ -107,7 +107,10 @@ public class JobTests : GameTest
         GameManager game = GameManager.Instance;
         Do("wait 1");
         Assert.Equal("4", game.txtFieldRunnerTimer.text);
+        Assert.NotNull(Find<HandTutorial>());
         Do("drag 0 1", "drag 0 2", "drag 0 3");
+        Assert.Null(Find<HandTutorial>());
+        Assert.False(Grid.activeSelf);
         Assert.Equal("50", game.txtCostGame.text);
         Assert.True(MapUtils.GetAllSelectAreas()[2].isPut);
         Assert.Equal(Default + D("KxYIHU8PDQsM"), game.panelTower.GetChild(0).GetComponent<tk2dSprite>().CurrentSpriteName);
@@ -131,6 +134,7 @@ public class JobTests : GameTest
     {
         Play(5);
         ModeTimer timer = ModeTimer.Instance;
+        Assert.Null(Find<HandTutorial>());
         Assert.Equal("01:05", timer.txtTimer.text);
         Do("wait 10");
         Assert.Equal("01:00", timer.txtTimer.text);
@@ -199,7 +203,9 @@ public class JobTests : GameTest
         Do("click ResetProgress", "click ConfirmYes");
         Assert.Equal(500, Coins);
         Assert.False(PlayerPrefs.HasKey(AchivementManager.Robot));
-        Do("click Level1", "click ModeCasual", "click BtnPlay", "click BtnGameSettings", "click ResetProgress", "click PopupSettings OnClickResetProgress");
+        Do("click Level1", "click ModeCasual", "click BtnPlay");
+        Assert.True(Grid.activeSelf);
+        Do("click BtnGameSettings", "click ResetProgress", "click PopupSettings OnClickResetProgress");
         Assert.False(Shown(PopupConfirm.Instance));
     }
 
