@@ -116,27 +116,25 @@ public class TowerAI : Tower
     private void Fire(Enemy enemy)
     {
         Transform shot = PoolUtils.Spawn(bullet, transform.position, Quaternion.identity);
+        shot.GetComponent<Bullet>().tower = this;
 
         BulletMachine machine = shot.GetComponent<BulletMachine>();
         BulletMissble missble = shot.GetComponent<BulletMissble>();
         BulletLaser laser = shot.GetComponent<BulletLaser>();
         if (machine != null)
         {
-            machine.tower = this;
             machine.enemy = enemy;
             machine.Move();
             TowerSound.Instance.PlayGunMachineShoot();
         }
         else if (missble != null)
         {
-            missble.tower = this;
             missble.enemy = enemy;
             missble.Move();
             TowerSound.Instance.PlayRocketShoot();
         }
         else if (laser != null)
         {
-            laser.tower = this;
             laser.enemy = enemy;
             laser.Move();
             TowerSound.Instance.PlayRocketShoot();
