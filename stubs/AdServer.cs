@@ -16,14 +16,17 @@ namespace Rooster
         private static HttpListener listener;
 
         /// <summary>
-        /// Starts on a free port and returns the base url, e.g. "http://127.0.0.1:PORT/".
+        /// Starts on port (a free one when 0) and returns the base url, e.g. "http://127.0.0.1:PORT/".
         /// </summary>
-        public static string Start(string folder)
+        public static string Start(string folder, int port = 0)
         {
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            if (port == 0)
+            {
+                TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+                probe.Start();
+                port = ((IPEndPoint)probe.LocalEndpoint).Port;
+                probe.Stop();
+            }
 
             string url = "http://127.0.0.1:" + port + "/";
             HttpListener server = new HttpListener();

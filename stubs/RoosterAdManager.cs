@@ -40,8 +40,9 @@ namespace Rooster
                 {
                     games = new List<GameAd>();
                     string json = Fetch(RouterAds.GET_MOREGAMES + "?userId=" + userId + "&gameId=" + gameId);
-                    if (json != null)
-                        games.AddRange(JsonUtils.ParserDataFromJsonString<GameAdData>(json).data);
+                    GameAd[] data = json != null ? JsonUtils.ParserDataFromJsonString<GameAdData>(json).data : null;
+                    if (data != null)
+                        games.AddRange(data);
                 }
                 return games;
             }

@@ -1011,9 +1011,10 @@ namespace UnityEngine
     {
     }
 
-    /// <summary>An image (blank here).</summary>
+    /// <summary>An image: the bytes of the file it was made from (not decoded here); none when blank.</summary>
     public class Texture2D : Texture
     {
+        public byte[] bytes { get; internal set; } = new byte[0];
     }
 
     /// <summary>A sound; the placeholders here are silent and zero seconds long.</summary>
@@ -1097,7 +1098,8 @@ namespace UnityEngine
                 {
                     MemoryStream body = new MemoryStream();
                     response.Content.ReadAsStream().CopyTo(body);
-                    text = Encoding.UTF8.GetString(body.ToArray());
+                    data = body.ToArray();
+                    text = Encoding.UTF8.GetString(data);
                     if (!response.IsSuccessStatusCode) error = (int)response.StatusCode + " " + response.ReasonPhrase;
                 }
             }
@@ -1107,9 +1109,11 @@ namespace UnityEngine
             }
         }
 
+        readonly byte[] data = new byte[0];
+
         public string text { get; } = "";
         public string error { get; }
-        public Texture2D texture => new Texture2D();
+        public Texture2D texture => new Texture2D { bytes = data };
     }
 
     /// <summary>Fields of a POST request, sent url-encoded.</summary>
