@@ -167,7 +167,7 @@ public static class Prefabs
                 description = "Attack +" + (20 + 10 * i) + "%, range +10%" + (timeImpact > 0 ? ", slow +20%" : ""),
                 attack = attack * (20 + 10 * i),
                 range = 10 * range,
-                timeAttack = 5 * timeAttack,
+                timeAttack = 10,
                 timeImpact = timeImpact > 0 ? 30 : 0,
                 cost = buyCost / 2 + 100 * (i + 1),
             };
@@ -251,8 +251,7 @@ public static class Prefabs
     }
 
     /// <summary>
-    /// One tower of the selection list; its buttons are clicked with
-    /// `click N OnButtonBuyClick` / `click N OnIconClick` on the row.
+    /// One tower of the selection list, with its icon (equips) and buy button wired to the row.
     /// </summary>
     private static TowerSelectionItem MakeTowerSelection()
     {
@@ -263,8 +262,9 @@ public static class Prefabs
         item.txtCost = Make.Label("BuyCost", go.transform, "", 0, -60);
         item.txtCostBuy = Make.Label("BuildCost", go.transform, "", 0, -80);
         item.khungicon = Make.Sprite("Frame", go.transform, "");
-        item.icon = Make.Sprite("Icon", go.transform, "");
-        item.buttonBuy = Make.Sprite("ButtonBuy", go.transform, "button_buy", 0, -100).gameObject;
+        item.icon = Make.Button("Icon", go.transform, item.OnIconClick).gameObject.AddComponent<UISprite>();
+        item.buttonBuy = Make.Button("ButtonBuy", go.transform, item.OnButtonBuyClick, 0, -100).gameObject;
+        item.buttonBuy.AddComponent<UISprite>().spriteName = "button_buy";
         item.lightSelect = Make.Sprite("LightSelect", go.transform, "light_select");
         item.lightSelect.gameObject.SetActive(false);
         Finish(go);

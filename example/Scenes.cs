@@ -115,7 +115,7 @@ public static class Scenes
         selection.gridPutTower = Make.Add<UIGrid>("GridPutTower", ui, -400, -150);
         selection.towerPrefap = Prefabs.TowerSelection;
         selection.selectionItemList = new List<SelectionItem>();
-        for (int i = 1; i <= 5; i++)
+        for (int i = 1; i <= 4; i++)
         {
             SelectionItem slot = Make.Add<SelectionItem>("Slot" + i, selection.gridPutTower.transform);
             slot.iconSprite = Make.Sprite("SlotIcon", slot.transform, "");
@@ -287,7 +287,10 @@ public static class Scenes
         Transform ui = Common();
         AchievementScene scene = Make.Add<AchievementScene>("AchievementScene", ui);
         scene.achievementItemPref = Prefabs.AchievementRow.gameObject;
-        scene.gridMain = Make.Add<UIGrid>("GridMain", ui, -500, 0);
+        scene.gridMain = Make.Add<UIGrid>("GridMain", ui, -450, 300);
+        scene.gridMain.cellWidth = 450;
+        scene.gridMain.cellHeight = 50;
+        scene.gridMain.maxPerLine = 3;
         Make.Button("BtnBack", ui, scene.OnClickExit, -600, 300);
     }
 

@@ -50,11 +50,14 @@ public class UITexture : UIWidget
 }
 
 /// <summary>
-/// Lays its active children out in one horizontal row, cellWidth apart, in name order.
+/// Lays its active children out in name order in horizontal lines, cellWidth apart, a new line
+/// cellHeight lower after maxPerLine children (0: one line).
 /// </summary>
 public class UIGrid : MonoBehaviour
 {
     public float cellWidth = 200f;
+    public float cellHeight = 200f;
+    public int maxPerLine;
 
     public void Reposition()
     {
@@ -69,7 +72,8 @@ public class UIGrid : MonoBehaviour
         int i = 0;
         foreach (Transform child in children.OrderBy(c => c.name, System.StringComparer.Ordinal))
         {
-            child.localPosition = new Vector3(cellWidth * i, 0f, child.localPosition.z);
+            int line = maxPerLine > 0 ? i / maxPerLine : 0;
+            child.localPosition = new Vector3(cellWidth * (i - line * maxPerLine), -cellHeight * line, child.localPosition.z);
             i++;
         }
     }
@@ -205,8 +209,9 @@ public class TweenPosition : UITweener
 }
 
 /// <summary>
-/// A callback held in NGUI's event lists.
+/// A callback held in NGUI's event lists; serialized, so a copied prefab's callback calls the copy.
 /// </summary>
+[System.Serializable]
 public class EventDelegate
 {
     public delegate void Callback();

@@ -38,6 +38,17 @@ public abstract class GameTest : IDisposable
             Program.Command(command);
     }
 
+    /// <summary>Runs one command and takes what it printed off the output, for the test to check.</summary>
+    protected string Printed(string command)
+    {
+        System.Text.StringBuilder text = output.GetStringBuilder();
+        int start = text.Length;
+        Program.Command(command);
+        string printed = text.ToString(start, text.Length - start);
+        text.Length = start;
+        return printed;
+    }
+
     protected static void Goes(string scene, params string[] commands)
     {
         Do(commands);
@@ -49,7 +60,7 @@ public abstract class GameTest : IDisposable
         for (int i = 1; i < level; i++)
             GameSharedPref.SetMaxLevel();
         Start(Constants.WORLD_SCENE);
-        Do("click Level" + level, "click " + mode);
+        Do("click Level" + level, "wait 0.5", "click " + mode);
     }
 
     protected static void Play(int level, string mode = "ModeCasual")

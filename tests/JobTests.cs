@@ -36,11 +36,11 @@ public class JobTests : GameTest
         Assert.Equal(2, level1.transform.FindChild(D("BwYAHA==")).Cast<Transform>().Count(s => s.gameObject.activeSelf));
         Assert.Equal(D("GBcXC0IyCBoNQzcFAgYN"), GameObject.Find("Level2").GetComponent<UISprite>().spriteName);
         Assert.Null(GameObject.Find("Level3"));
-        Do("click BtnExit");
+        Do("click BtnExit", "wait 0.5");
         Assert.Equal(D("NQAETlcCFE4bWxoQTgIMGxVOSQwMC1c="), PopupConfirm.Instance.txtMessage.text);
         Do("click ConfirmNo", "wait 0.5");
         Assert.False(Shown(PopupConfirm.Instance) || Engine.Records.Contains("Application.Quit"));
-        Do("key escape");
+        Do("key escape", "wait 0.5");
         Assert.True(Shown(PopupConfirm.Instance));
         Do("click ConfirmYes");
         Assert.Contains("Application.Quit", Engine.Records);
@@ -53,6 +53,7 @@ public class JobTests : GameTest
     public void J03_LevelAndModeLeadToSelection()
     {
         Start(Constants.WORLD_SCENE);
+        Assert.Equal("error: ModeCasual is not shown\n", Printed("click ModeCasual"));
         Do("click Level1", "wait 0.5");
         Assert.Equal(-280f, Find<PanelGameMode>().gridGameMode.transform.localPosition.y, 2);
         Goes(Constants.UPGRADE_SCENE, "click ModeTough");
@@ -63,16 +64,17 @@ public class JobTests : GameTest
     public void J04_BuyEquipWarnUnequipSkipOrShop()
     {
         Choose(1);
-        Do("click 1 OnButtonBuyClick");
+        Do("click 1/ButtonBuy");
+        Assert.StartsWith("error:", Printed("click 1/ButtonBuy"));
         Assert.Equal(200, Coins);
         Assert.Equal(new[] { Default, "TowerFrozen" }, GameSharedPref.GetTowerSelectionList());
-        Do("click 0" + D("AB0WC1w=") + " OnIconClick");
+        Do("click 0/Icon", "wait 0.5");
         Assert.Equal(D("IBoAGg46BA8YQQZVBxRUFxAbRx0RCwwOCRkcAhUWGEA="), PopupConfirm.Instance.txtMessage.text);
         Do("click ConfirmYes", "click TowerFrozen", "wait 0.5", "click " + Default, "wait 0.5");
         Assert.Equal(new[] { Default }, GameSharedPref.GetTowerSelectionList());
         Do("click BtnSkipTutorial");
         Assert.False(GameSharedPref.IsTutorial() || Find<SelectionManager>().tutorial.activeSelf);
-        Goes(Constants.SHOP_SCENE, "click 2 OnButtonBuyClick");
+        Goes(Constants.SHOP_SCENE, "click 2/ButtonBuy");
         Assert.Equal(200, Coins);
     }
 
@@ -84,9 +86,9 @@ public class JobTests : GameTest
         Do("click BtnUpgrade");
         Assert.Equal(400, Coins);
         TowerPref saved = GameSharedPref.GetTowerData().tower_power.Single(p => p.name == Default);
-        Assert.Equal((1, 4.8f), (saved.number_upgrade, saved.attack));
+        Assert.Equal((1, 4.8f, 0.5f), (saved.number_upgrade, saved.attack, saved.time_attack));
         Do("click BtnPlay", "drag 0 1");
-        Assert.Equal(4.8f, Find<TowerAI>().attack);
+        Assert.Equal((4.8f, 0.5f), (Find<TowerAI>().attack, Find<TowerAI>().timeAttack));
     }
 
     [Fact]
@@ -96,8 +98,8 @@ public class JobTests : GameTest
         Goes(Constants.SHOP_SCENE, "click BtnAddMoney");
         Goes(Constants.UPGRADE_SCENE, "click BtnBack");
         Goes(Constants.WORLD_SCENE, "key escape");
-        Goes(Constants.WORLD_SCENE, "click Level1", "click ModeCasual", "click BtnBack");
-        Goes(Constants.GAME_SCENE, "click Level1", "click ModeCasual", "click BtnPlay");
+        Goes(Constants.WORLD_SCENE, "click Level1", "wait 0.5", "click ModeCasual", "click BtnBack");
+        Goes(Constants.GAME_SCENE, "click Level1", "wait 0.5", "click ModeCasual", "click BtnPlay");
     }
 
     [Fact]
@@ -118,6 +120,7 @@ public class JobTests : GameTest
         Vector3 enemy = GameObject.FindGameObjectsWithTag(Tags.ENEMY).Single().transform.position;
         Assert.Equal(1.6f, enemy.y, 2);
         Assert.Equal(1.6f, Find<ArrowManager>().transform.position.y, 2);
+        Assert.StartsWith("error:", Printed("click VictoryMap"));
         Do("wait 60");
         Assert.True(game.totalPoint > 0 && int.Parse(game.txtCostGame.text) > 50);
         Assert.True(Shown(PopupVictory.Instance));
@@ -125,8 +128,9 @@ public class JobTests : GameTest
         Assert.InRange(GameSharedPref.GetStar(1), 1, 3);
         Goes(Constants.WORLD_SCENE, "click VictoryMap");
         Assert.NotNull(GameObject.Find("Level2"));
-        Goes(Constants.GAME_SCENE, "click Level1", "click ModeHeroic", "click BtnPlay", "wait 60");
+        Goes(Constants.GAME_SCENE, "click Level1", "wait 0.5", "click ModeHeroic", "click BtnPlay", "wait 60");
         Assert.True(ModeWave.Instance.NumberLife <= 0 && Shown(PopupLose.Instance) && !Shown(PopupVictory.Instance));
+        Assert.Contains("  PopupLose shown", Printed("show"));
     }
 
     [Fact]
@@ -163,7 +167,7 @@ public class JobTests : GameTest
     public void J10_ShopUnpaidFailsPaidAddsCoins()
     {
         Start(Constants.SHOP_SCENE);
-        Do("click ShopItem1");
+        Do("click ShopItem1", "wait 0.5");
         Assert.Equal(D("JAcTDUYMEgtIaAkcAgIQUw=="), PopupConfirm.Instance.txtMessage.text);
         Assert.Equal(0, Coins);
         Do("click ConfirmYes");
@@ -196,16 +200,16 @@ public class JobTests : GameTest
         PlayerPrefs.SetInt(AchivementManager.Robot, 5);
         Start(Constants.WORLD_SCENE);
         GameSharedPref.SetCoin(100);
-        Do("click BtnSetting", "click Music", "click Sound", "click GridAlways", "click Vibrate");
+        Do("click BtnSetting", "wait 0.5", "click Music", "click Sound", "click GridAlways", "click Vibrate");
         Assert.False(SoundManager.Instance.IsMusicOn || SoundManager.Instance.IsSoundOn);
         Assert.True(SettingManager.Instance.IsAlways && SettingManager.Instance.VibrateOn());
         Assert.Contains("Vibrate", Engine.Records);
-        Do("click ResetProgress", "click ConfirmYes");
+        Do("click ResetProgress", "wait 0.5", "click ConfirmYes");
         Assert.Equal(500, Coins);
         Assert.False(PlayerPrefs.HasKey(AchivementManager.Robot));
-        Do("click Level1", "click ModeCasual", "click BtnPlay");
+        Do("click Level1", "wait 0.5", "click ModeCasual", "click BtnPlay");
         Assert.True(Grid.activeSelf);
-        Do("click BtnGameSettings", "click ResetProgress", "click PopupSettings OnClickResetProgress");
+        Do("click BtnGameSettings", "wait 0.5", "click ResetProgress", "click PopupSettings OnClickResetProgress");
         Assert.False(Shown(PopupConfirm.Instance));
     }
 
@@ -253,15 +257,18 @@ public class JobTests : GameTest
         try
         {
             string Ad(string id) => "{\"_id\":\"" + id + "\",\"gameName\":\"G" + id + "\",\"icon\":\"" + url + "i.png\",\"smallImageUrl\":\"" + url + "s.png\",\"url\":\"http://example.invalid/" + id + "\"}";
+            File.WriteAllBytes(Path.Combine(dir, "i.png"), new byte[] { 1, 2 });
+            File.WriteAllBytes(Path.Combine(dir, "s.png"), new byte[] { 3 });
             File.WriteAllText(Path.Combine(dir, "moregames.json"), "{\"status\":true,\"data\":[" + Ad("a1") + "," + Ad("a2") + "]}");
             Start("MoreGames", url);
             Assert.Equal(new[] { "Ga1", "Ga2" }, Object.FindObjectsOfType<MoreGameItem>().Select(i => i.txtName.text));
+            Assert.All(Object.FindObjectsOfType<MoreGameItem>(), i => Assert.Equal(new byte[] { 1, 2 }, ((Texture2D)i.image.mainTexture).bytes));
             Do("click MoreGameItem");
             Assert.Equal(new[] { "RoosterAds: PutClickInMoreGame a1", "OpenURL http://example.invalid/a1" }, Engine.Records.TakeLast(2));
             Goes(Constants.WORLD_SCENE, "click BtnBack");
             ItemAd slot = Find<ItemAd>();
             Assert.Equal("a1", slot.gameAd._id);
-            Assert.NotNull(slot.GetComponent<UITexture>().mainTexture);
+            Assert.Equal(new byte[] { 3 }, ((Texture2D)slot.GetComponent<UITexture>().mainTexture).bytes);
             Do("wait 12", "click AdSlot");
             Assert.Equal(new[] { "RoosterAds: PutClickAd a2", "OpenURL http://example.invalid/a2" }, Engine.Records.TakeLast(2));
         }
@@ -276,7 +283,7 @@ public class JobTests : GameTest
     public void J17_SavedListsAndStatsSurviveScenes()
     {
         Choose(1);
-        Do("click 1 OnButtonBuyClick", "click BtnBack", "click Level1", "click ModeCasual");
+        Do("click 1/ButtonBuy", "click BtnBack", "click Level1", "wait 0.5", "click ModeCasual");
         string[] towers = { Default, "TowerFrozen" };
         Assert.Equal(towers, GameSharedPref.GetTowerBuyList());
         Assert.Equal(towers, GameSharedPref.GetTowerSelectionList());

@@ -177,6 +177,17 @@ public class RuleTests : GameTest
     }
 
     [Fact]
+    public void EquipWarnsOnlyWhenTheBarIsFull()
+    {
+        foreach (TowerAI tower in Prefabs.Towers)
+            GameSharedPref.SetTowerBuy(tower.towerAnim);
+        Choose(1);
+        Do("click 1/Icon", "click 2/Icon", "click 3/Icon", "click 4/Icon", "wait 0.5");
+        Assert.Equal(D("LR0USVwIQQgdQgRVGwkRAxQHXk0SAQVLSAEBEBEAEkA="), PopupConfirm.Instance.txtMessage.text);
+        Assert.Equal(4, GameSharedPref.GetTowerSelectionList().Count);
+    }
+
+    [Fact]
     public void HttpDataPairsOnlyMatchingKeysAndValues()
     {
         Assert.Empty(HTTPData.CreateData(new[] { "a", "b" }, new[] { "1" }));
