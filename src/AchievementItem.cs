@@ -17,7 +17,7 @@ public class AchievementItem : MonoBehaviour
     {
         this.achie = achie;
         txtDescription.text = SingletonGame<AchivementManager>.Instance.GetDescription(achie.title);
-        txtProgress.text = achie.currentNumber + "/" + achie.maxNumber;
+        txtProgress.text = Mathf.Min(achie.currentNumber, achie.maxNumber) + "/" + achie.maxNumber;
         txtReward.text = achie.coinReward + "$";
     }
 

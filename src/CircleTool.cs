@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// The range circle put on a tower while it is dragged: white over a free slot, red otherwise. It
 /// stays active so that Instance can find it, and is hidden by a zero scale. The circle sprite is
-/// one unit across, so its scale is the range's diameter.
+/// one unit across, so its scale is the diameter of the saved (upgraded) range the tower fires with.
 /// </summary>
 public class CircleTool : MonoBehaviour
 {
@@ -35,7 +35,7 @@ public class CircleTool : MonoBehaviour
         towerAI = tower.GetComponent<TowerAI>();
         transform.parent = tower;
         transform.position = tower.position;
-        transform.localScale = Vector3.one * towerAI.range * 2f;
+        transform.localScale = Vector3.one * TowerConfig.Instance.GetTowerPref(towerAI.towerAnim).range * 2f;
         ColorNotMerge();
     }
 

@@ -38,9 +38,7 @@ public class EncryptManager
     /// <returns></returns>
     public static string encode(string text)
     {
-        // Trim runs on the XORed text, so encode and decode only round-trip when no XORed char
-        // lands on whitespace.
-        byte[] barr = Encoding.UTF8.GetBytes(xorMessage(text).Trim());
+        byte[] barr = Encoding.UTF8.GetBytes(xorMessage(text));
         string encode = Convert.ToBase64String(barr);
         return encode;
     }

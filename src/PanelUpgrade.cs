@@ -87,8 +87,8 @@ public class PanelUpgrade : MonoBehaviour
 		UpdateText();
 		ShowStar();
 		
-		// SetCoin adds the change it is given, so the cost goes in negative.
-		GameSharedPref.SetCoin((int) (-cost));
+		// UpdateMoney adds the change it is given and shows the new total, so the cost goes in negative.
+		SelectionManager.Instance.UpdateMoney((int) (-cost));
 	}
 	
 	public void UpdateText()

@@ -1157,6 +1157,7 @@ namespace UnityEngine
 
         public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
         public static float Clamp01(float value) => Clamp(value, 0f, 1f);
+        public static int Min(int a, int b) => a < b ? a : b;
         public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
         public static float Sqrt(float f) => (float)Math.Sqrt(f);
         public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);

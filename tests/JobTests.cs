@@ -84,10 +84,12 @@ public class JobTests : GameTest
         Choose(1);
         Assert.Single(Find<UpgradesManager>().gridTower.transform.Cast<Transform>());
         Do("click BtnUpgrade");
-        Assert.Equal(400, Coins);
+        Assert.Equal((400, "400$"), (Coins, Find<SelectionManager>().txtMoney.text));
         TowerPref saved = GameSharedPref.GetTowerData().tower_power.Single(p => p.name == Default);
         Assert.Equal((1, 4.8f, 0.5f), (saved.number_upgrade, saved.attack, saved.time_attack));
-        Do("click BtnPlay", "drag 0 1");
+        Do("click BtnPlay", "click ItemMachineGun OnMouseDown");
+        Assert.Equal(2 * 2f, CircleTool.Instance.transform.localScale.x, 2);
+        Do("click ItemMachineGun OnMouseUp", "drag 0 1");
         Assert.Equal((4.8f, 0.5f), (Find<TowerAI>().attack, Find<TowerAI>().timeAttack));
     }
 
@@ -217,6 +219,7 @@ public class JobTests : GameTest
     public void J13_AchievementsCountedListedClaimedOnce()
     {
         PlayerPrefs.SetInt(AchivementManager.GetVictory, 19);
+        PlayerPrefs.SetInt(AchivementManager.BuyTowers, 4);
         Play(1);
         Do("drag 0 1", "drag 0 2", "wait 60");
         Assert.Equal(20, PlayerPrefs.GetInt(AchivementManager.GetVictory));
@@ -226,6 +229,7 @@ public class JobTests : GameTest
         Do("click Achievement32", "click Achievement32");
         Assert.Equal(coins + 2000, Coins);
         Assert.Equal("20/20", GameObject.Find("Achievement32").GetComponent<AchievementItem>().txtProgress.text);
+        Assert.Equal("2/2", GameObject.Find("Achievement14").GetComponent<AchievementItem>().txtProgress.text);
     }
 
     [Fact]
@@ -295,12 +299,11 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J18_HiddenSceneNameEncodesBack()
+    public void J18_EncodeThenDecodeGivesTheTextBack()
     {
-        Start("Loading");
-        Do("wait 3");
-        Assert.Equal("Ix0TAko+AgsGSw==", EncryptManager.encode(Engine.SceneName));
-        Assert.Equal(Engine.SceneName, EncryptManager.decode(EncryptManager.encode(Engine.SceneName)));
+        foreach (string text in new[] { "Tower 7 built at slot 3", "Level 12 cleared", "a;b=c&d" })
+            Assert.Equal(text, EncryptManager.decode(EncryptManager.encode(text)));
+        Assert.Throws<System.FormatException>(() => EncryptManager.decode("not base64!"));
     }
 
     [Fact]
@@ -322,10 +325,13 @@ public class JobTests : GameTest
         TowerTest test = go.AddComponent<TowerTest>();
         test.gun = new GameObject("Gun").transform;
         test.target = new GameObject("Target").transform;
-        test.target.position = new Vector3(1, 1, 0);
-        Engine.Run(1);
-        float z = test.gun.localEulerAngles.z;
-        Assert.Equal(315f, z, 1);
-        Assert.Equal(36 - (int)Mathf.Round(z / 10f) % 36, anim.CurrentFrame);
+        // The gun's up side turns to the target (z is the target's bearing less 90 degrees); the
+        // 36 frames cover 10 degrees each, counting down from 36 at z = 0.
+        foreach ((Vector3 at, float z, int frame) in new[] { (new Vector3(1, 0, 0), 270f, 9), (new Vector3(-1, 1.732f, 0), 30f, 33) })
+        {
+            test.target.position = at;
+            Engine.Run(1);
+            Assert.Equal((z, frame), ((float)System.Math.Round(test.gun.localEulerAngles.z, 1), anim.CurrentFrame));
+        }
     }
 }

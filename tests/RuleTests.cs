@@ -210,12 +210,4 @@ public class RuleTests : GameTest
         Assert.Null(JsonUtils.ParserDataFromJsonString<GameAdData>(""));
         Assert.Throws<NullReferenceException>(() => LevelLoader.ParserDataFromTxtFile<LevelData>("missing"));
     }
-
-    [Fact]
-    public void EncodeThenDecodeGivesTheTextBack()
-    {
-        foreach (string text in new[] { "Level 12 cleared", "coins", "a;b=c&d" })
-            Assert.Equal(text, EncryptManager.decode(EncryptManager.encode(text)));
-        Assert.Throws<FormatException>(() => EncryptManager.decode("not base64!"));
-    }
 }
