@@ -263,8 +263,8 @@ public class GameSharedPref
 
 	public static void ResetStar()
 	{
-		// Clears levels 0 to 39, while SaveTotalStar sums levels 1 to 40.
-		for(int i = 0; i < 40; i++)
+		// Clears levels 0 to 40, so none of the levels 1 to 40 that SaveTotalStar sums keeps its stars.
+		for(int i = 0; i <= 40; i++)
 		{
 			UnityEngine.PlayerPrefs.DeleteKey( EncryptManager.decode ("GBcXC0I=") + i + EncryptManager.decode ("KwEVD1w="));
 		}

@@ -48,40 +48,32 @@ public class PopupConfirm : MonoBehaviour
         txtTitle.text = title;
         tweenAlpha.PlayForward();
         tweenPosition.PlayForward();
-        // Null callbacks do not clear earlier ones, so a later Show without a No action keeps and
-        // runs the previous No action.
-        if (OnActionYes != null)
-        {
-            this.OnActionYes = OnActionYes;
-        }
-        if (OnActionNo != null)
-        {
-            this.OnActionNo = OnActionNo;
-        }
+        // Null callbacks clear earlier ones, so a later Show without a No action runs none.
+        this.OnActionYes = OnActionYes;
+        this.OnActionNo = OnActionNo;
     }
 
     public void OnClickYes()
     {
         SoundManager.Instance.PlaySound(EncryptManager.decode("ITs+DFsZFQEGHA=="));
 
+        // Hide comes first, so a callback that calls Show opens its dialog instead of being ignored.
+        Hide();
         if (OnActionYes != null)
         {
             OnActionYes();
         }
-        // The callback runs before Hide, so a callback that calls Show is ignored because IsShow
-        // is still true.
-        Hide();
     }
 
     public void OnClickNo()
     {
         SoundManager.Instance.PlaySound(EncryptManager.decode("ITs+DFsZFQEGHA=="));
 
+        Hide();
         if (OnActionNo != null)
         {
             OnActionNo();
         }
-        Hide();
     }
 
     UIWidget widget;

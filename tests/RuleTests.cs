@@ -87,7 +87,7 @@ public class RuleTests : GameTest
         Assert.Equal((500, 0), (Coins, GameSharedPref.GetMaxLevel()));
         Assert.Equal(new[] { Default }, GameSharedPref.GetTowerBuyList());
         Assert.Equal(new[] { Default }, GameSharedPref.GetTowerSelectionList());
-        Assert.Equal((0, 0, 2), (GameSharedPref.GetStar(0), GameSharedPref.GetStar(39), GameSharedPref.GetStar(40)));
+        Assert.Equal((0, 0, 0), (GameSharedPref.GetStar(0), GameSharedPref.GetStar(39), GameSharedPref.GetStar(40)));
         Assert.False(PlayerPrefs.HasKey(AchivementManager.Robot));
     }
 
@@ -146,7 +146,7 @@ public class RuleTests : GameTest
     }
 
     [Fact]
-    public void ConfirmDropsSecondShowAndKeepsEarlierNo()
+    public void ConfirmDropsSecondShowAndForgetsEarlierNo()
     {
         PopupConfirm popup = Make.Confirm(null);
         string ran = "";
@@ -156,7 +156,7 @@ public class RuleTests : GameTest
         popup.OnClickYes();
         popup.Show("t3", "m3", () => ran += "y3");
         popup.OnClickNo();
-        Assert.Equal(("y1n1", "m3"), (ran, popup.txtMessage.text));
+        Assert.Equal(("y1", "m3"), (ran, popup.txtMessage.text));
     }
 
     [Fact]
