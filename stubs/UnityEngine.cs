@@ -1080,7 +1080,7 @@ namespace UnityEngine
     }
 
     /// <summary>A web request, run at once and synchronously (10 s timeout): GET, or POST with a form.</summary>
-    public class WWW
+    public class WWW : IDisposable
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 
@@ -1114,6 +1114,11 @@ namespace UnityEngine
         public string text { get; } = "";
         public string error { get; }
         public Texture2D texture => new Texture2D { bytes = data };
+
+        /// <summary>The response is closed once the constructor returns, so nothing is left to release.</summary>
+        public void Dispose()
+        {
+        }
     }
 
     /// <summary>Fields of a POST request, sent url-encoded.</summary>

@@ -79,6 +79,7 @@ namespace Rooster
                     Debug.LogWarning(("[" + urlPost + EncryptManager.decode("KVJbTg==")) + res.json);
                 callback(res);
             }
+            download.Dispose();
         }
 
         IEnumerator GetDataGet(string urlPost, Action<HTTPResponseCallback> callback, bool IsFullUrl)
@@ -93,6 +94,7 @@ namespace Rooster
                     Debug.LogWarning(("[" + urlPost + EncryptManager.decode("KVJbTg==")) + res.json);
                 callback(res);
             }
+            download.Dispose();
         }
 
         /// <summary>
@@ -113,6 +115,7 @@ namespace Rooster
                     Debug.LogWarning(("[" + urlPost + EncryptManager.decode("KVJbTg==")) + res.json);
                 callback(res);
             }
+            download.Dispose();
         }
     }
 

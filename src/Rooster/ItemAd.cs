@@ -158,6 +158,7 @@ namespace Rooster
                 else
                     gameAd.textureAdSmall = www.texture;
             }
+            www.Dispose();
         }
 
         IEnumerator GetTextureFull2D(GameAd gameAd, bool IsShow)
@@ -173,10 +174,11 @@ namespace Rooster
                         texture.mainTexture = www.texture;
                 }
 
-                // Caches the texture even when the download failed, so a failed image is stored
-                // and not fetched again.
-                gameAd.textureAdFull = www.texture;
+                // Caches only a downloaded image, so a failed one is fetched again next time.
+                if (www.error == null)
+                    gameAd.textureAdFull = www.texture;
             }
+            www.Dispose();
         }
     }
 

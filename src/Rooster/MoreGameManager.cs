@@ -25,8 +25,9 @@ namespace Rooster
                 {
                     SingletonGame<RoosterAdManager>.Instance.PutViewMoreGame();
                     GameAdData data = JsonUtils.ParserDataFromJsonString<GameAdData>(callback.json);
-                    // data.data being null on a reply without a list makes ToList throw.
-                    ShowMoreGame(data.data.ToList<GameAd>());
+                    // A reply without a game list shows nothing.
+                    if (data != null && data.data != null)
+                        ShowMoreGame(data.data.ToList<GameAd>());
                 }
 
             });
@@ -54,10 +55,11 @@ namespace Rooster
             WWW www = new WWW(url);
             yield return www;
             Shader shader = Shader.Find(EncryptManager.decode("IRwNB1pCNRwJQBsFDxURHBVObQINARpLDA=="));
-            if (shader != null)
+            if (shader != null && www.error == null)
             {
                 icon.mainTexture = www.texture;
             }
+            www.Dispose();
         }
 
         public void OnClickBack()
