@@ -4,11 +4,11 @@ using Rooster;
 using UnityEngine;
 using Xunit;
 
-/// <summary>One test a job of DESIGN section 6, driven through the console host.</summary>
+/// <summary>One test for each task the game carries out, played through the console host where a player can do it.</summary>
 public class JobTests : GameTest
 {
     [Fact]
-    public void J01_LoadingAnimatesThenOpensMap()
+    public void LoadingAnimatesThenOpensMap()
     {
         Start("Loading");
         UILabel label = Find<LoadingManager>().txtLoading;
@@ -20,7 +20,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J02_MapDefaultsLevelsBadgeAndExit()
+    public void MapDefaultsLevelsBadgeAndExit()
     {
         GameSharedPref.SetMaxLevel();
         GameSharedPref.SetCurrentLevel(1);
@@ -50,7 +50,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J03_LevelAndModeLeadToSelection()
+    public void LevelAndModeLeadToSelection()
     {
         Start(Constants.WORLD_SCENE);
         Assert.Equal("error: ModeCasual is not shown\n", Printed("click ModeCasual"));
@@ -61,7 +61,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J04_BuyEquipWarnUnequipSkipOrShop()
+    public void BuyEquipWarnUnequipSkipOrShop()
     {
         Choose(1);
         Do("click 1/ButtonBuy");
@@ -79,7 +79,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J05_UpgradeBoughtSavedAndUsedInPlay()
+    public void UpgradeBoughtSavedAndUsedInPlay()
     {
         Choose(1);
         Assert.Single(Find<UpgradesManager>().gridTower.transform.Cast<Transform>());
@@ -94,7 +94,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J06_MenuButtonsAndEscape()
+    public void MenuButtonsAndEscape()
     {
         Choose(1);
         Goes(Constants.SHOP_SCENE, "click BtnAddMoney");
@@ -105,7 +105,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J07_WaveLevelBuildShootWinOrLose()
+    public void WaveLevelBuildShootWinOrLose()
     {
         Play(1);
         GameManager game = GameManager.Instance;
@@ -136,7 +136,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J08_TimerLevelWinsOrLosesAtZero()
+    public void TimerLevelWinsOrLosesAtZero()
     {
         Play(5);
         ModeTimer timer = ModeTimer.Instance;
@@ -152,7 +152,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J09_AirStrikeChargesThenClearsField()
+    public void AirStrikeChargesThenClearsField()
     {
         Play(16);
         AtomicBomb bomb = AtomicBomb.Instance;
@@ -166,7 +166,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J10_ShopUnpaidFailsPaidAddsCoins()
+    public void ShopUnpaidFailsPaidAddsCoins()
     {
         Start(Constants.SHOP_SCENE);
         Do("click ShopItem1", "wait 0.5");
@@ -188,7 +188,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J11_TowerInfoListsTowersCheapestFirst()
+    public void TowerInfoListsTowersCheapestFirst()
     {
         Start(Constants.WORLD_SCENE);
         Do("click BtnTowerInfo");
@@ -197,7 +197,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J12_SettingsSavedAndResetOnlyOutsideGame()
+    public void SettingsSavedAndResetOnlyOutsideGame()
     {
         PlayerPrefs.SetInt(AchivementManager.Robot, 5);
         Start(Constants.WORLD_SCENE);
@@ -216,7 +216,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J13_AchievementsCountedListedClaimedOnce()
+    public void AchievementsCountedListedClaimedOnce()
     {
         PlayerPrefs.SetInt(AchivementManager.GetVictory, 19);
         PlayerPrefs.SetInt(AchivementManager.BuyTowers, 4);
@@ -233,7 +233,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J14_LeaderboardSignInRefusedNothingSent()
+    public void LeaderboardSignInRefusedNothingSent()
     {
         GameSharedPref.SetCurrentLevel(1);
         GameSharedPref.SetStar(3);
@@ -244,7 +244,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J15_FacebookInviteAndPushReward()
+    public void FacebookInviteAndPushReward()
     {
         Start(Constants.WORLD_SCENE);
         Do("click BtnFacebook", "push hello");
@@ -254,7 +254,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J16_MoreGamesAndAdSlotFromAdServer()
+    public void MoreGamesAndAdSlotFromAdServer()
     {
         string dir = Directory.CreateTempSubdirectory().FullName;
         string url = AdServer.Start(dir);
@@ -284,7 +284,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J17_SavedListsAndStatsSurviveScenes()
+    public void SavedListsAndStatsSurviveScenes()
     {
         Choose(1);
         Do("click 1/ButtonBuy", "click BtnBack", "click Level1", "wait 0.5", "click ModeCasual");
@@ -299,7 +299,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J18_EncodeThenDecodeGivesTheTextBack()
+    public void EncodeThenDecodeGivesTheTextBack()
     {
         foreach (string text in new[] { "Tower 7 built at slot 3", "Level 12 cleared", "a;b=c&d" })
             Assert.Equal(text, EncryptManager.decode(EncryptManager.encode(text)));
@@ -307,7 +307,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J19_LevelFileAndTowerDataReadAsJson()
+    public void LevelFileAndTowerDataReadAsJson()
     {
         Play(1, "ModeTough");
         LevelData level = LevellManager.Instance.levelData;
@@ -318,7 +318,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J20_TowerTestTurnsGunAndPicksFrame()
+    public void TowerTestTurnsGunAndPicksFrame()
     {
         GameObject go = new GameObject("TowerTest");
         tk2dSpriteAnimator anim = go.AddComponent<tk2dSpriteAnimator>();
