@@ -61,7 +61,7 @@ public static class Scenes
         FBManager fb = Make.Add<FBManager>("FBManager", null);
         fb.InitFacebook = true;
         fb.InitGCM = true;
-        fb.InitAdFlyer = true;
+        fb.InitAppsFlyer = true;
 
         UIMapManager manager = Make.Add<UIMapManager>("UIMapManager", ui);
         manager.gridMap = Make.Add<UIGrid>("GridMap", ui);

@@ -21,9 +21,9 @@ namespace Rooster
 
         public bool InitGCM = false;
 
-        [Header("AdFlyer Settings")]
-        private string adFlyerKey = EncryptManager.decode("NwdZH0UoKw8ibzJMIiI6MxRYZBgMAA==");
-        public bool InitAdFlyer = false;
+        [Header("AppsFlyer Settings")]
+        private string appsFlyerKey = EncryptManager.decode("NwdZH0UoKw8ibzJMIiI6MxRYZBgMAA==");
+        public bool InitAppsFlyer = false;
 
         void Start()
         {
@@ -35,9 +35,9 @@ namespace Rooster
 
             // Key and app id are set before trackAppLaunch so the launch event is sent under this
             // app; IMEI and Android ID collection are turned off.
-            if (InitAdFlyer)
+            if (InitAppsFlyer)
             {
-                AppsFlyer.setAppsFlyerKey(adFlyerKey);
+                AppsFlyer.setAppsFlyerKey(appsFlyerKey);
                 AppsFlyer.setAppID(Constants.PACKAGE_NAME);
                 AppsFlyer.setCollectIMEI(false);
                 AppsFlyer.setCollectAndroidID(false);
