@@ -13,7 +13,7 @@ public class ModeWave : MonoBehaviour
 	public tk2dTextMesh txtWave;
 
 	private int numberLife;
-	private int leng;
+	private int totalWave;
 
 	public static ModeWave Instance
 	{
@@ -32,7 +32,7 @@ public class ModeWave : MonoBehaviour
 	public void Init()
 	{
 		numberLife = LevellManager.Instance.levelData.life;
-		leng = LevellManager.Instance.levelData.waves.Length;
+		totalWave = LevellManager.Instance.levelData.waves.Length;
 		panelNormal.SetActive(true);
 		txtLife.gameObject.SetActive(true);
 		txtLife.text = numberLife.ToString();
@@ -46,13 +46,13 @@ public class ModeWave : MonoBehaviour
 	public void UpdateWave(int wave)
 	{
         // The last wave gets a special label instead of the counter.
-        if(wave == leng)
+        if(wave == totalWave)
         {
             txtWave.text = EncryptManager.decode("MjsvL2JNNi8+aw==");
         }
         else
         {
-            txtWave.text = EncryptManager.decode("IxMXCw5XQQ==") + wave + EncryptManager.decode("VF1B") + leng;
+            txtWave.text = EncryptManager.decode("IxMXCw5XQQ==") + wave + EncryptManager.decode("VF1B") + totalWave;
         }
 
 		// A passed wave is recorded for achievements only while lives remain.

@@ -227,7 +227,7 @@ public class PopupSettings : MonoBehaviour
             tweenAlpha.PlayReverse();
             tweenPosition.PlayReverse();
             SettingControlManager.Instance.ShowFade();
-            tweenPosDel = new EventDelegate(OnFinish1);
+            tweenPosDel = new EventDelegate(OnFinishShowGroup);
             tweenPosition.onFinished.Add(tweenPosDel);
             return;
         }
@@ -239,7 +239,7 @@ public class PopupSettings : MonoBehaviour
 		Rooster.SoundManager.Instance.PlaySound(EncryptManager.decode("ITs+DFsZFQEGHA=="));
     }
 
-    void OnFinish1()
+    void OnFinishShowGroup()
     {
         SettingControlManager.Instance.ShowGroup();
     }

@@ -18,7 +18,7 @@ public class SelectionItem : MonoBehaviour
         SoundManager.Instance.PlaySound(EncryptManager.decode("ITs+DFsZFQEGHA=="));
 
         // The last equipped tower cannot be removed, so at least one slot always stays filled.
-        if (SelectionManager.Instance.CantNotRemove())
+        if (SelectionManager.Instance.CantRemove())
         {
             return;
         }

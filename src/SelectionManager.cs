@@ -90,7 +90,7 @@ public class SelectionManager : MonoBehaviour
         }
     }
 
-    public bool CantNotRemove()
+    public bool CantRemove()
     {
         // True only when exactly one slot is filled, which blocks removal.
         return selectionItemList.Count(d => d.HasPut == true) == 1;

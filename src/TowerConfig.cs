@@ -103,8 +103,8 @@ public class TowerConfig : MonoBehaviour
 						// The inner loop's variable is unused; the search runs on the whole array
 						// and the break stops after the first pass, so each missing tower is added
 						// once.
-						var pref1 = towerData. tower_power.SingleOrDefault(d => d.name == item.towerAnim);
-						if (pref1 == null)
+						var savedPref = towerData.tower_power.SingleOrDefault(d => d.name == item.towerAnim);
+						if (savedPref == null)
 						{
 							lst.Add(item);
 							break;

@@ -42,11 +42,11 @@ namespace Rooster
                 // Chooses the landscape or portrait prefab by screenType; Reposition runs after
                 // all items are added so the grid lays them out once.
                 var obj = NGUITools.AddChild(grid.gameObject, screenType == ScreenType.Landscape ? item.gameObject : itemP.gameObject);
-                var jum = obj.GetComponent<MoreGameItem>();
-                jum.url = list[i].url;
-                jum.adId = list[i]._id;
-                jum.txtName.text = list[i].gameName;
-                StartCoroutine(DownloadIcon(jum.image, list[i].icon));
+                var moreGameItem = obj.GetComponent<MoreGameItem>();
+                moreGameItem.url = list[i].url;
+                moreGameItem.adId = list[i]._id;
+                moreGameItem.txtName.text = list[i].gameName;
+                StartCoroutine(DownloadIcon(moreGameItem.image, list[i].icon));
             }
             grid.Reposition();
         }
