@@ -21,7 +21,7 @@ public static class BPUtils
         {
             return null;
         }
-        GameObject go = (GameObject)Object.Instantiate(prefab, prefab.transform.position, prefab.transform.rotation);
+        GameObject go = Object.Instantiate(prefab, prefab.transform.position, prefab.transform.rotation);
         return go.GetComponent<T>();
     }
 }

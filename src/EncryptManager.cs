@@ -27,8 +27,7 @@ public class EncryptManager
         byte[] barr = Convert.FromBase64String(text);
         // The XOR runs on UTF-16 chars after UTF-8 decoding, and the result is trimmed, so leading
         // or trailing whitespace in the plain text is lost.
-        string decode = xorMessage(Encoding.UTF8.GetString(barr)).Trim();
-        return decode;
+        return xorMessage(Encoding.UTF8.GetString(barr)).Trim();
     }
 
     /// <summary>
@@ -39,8 +38,7 @@ public class EncryptManager
     public static string encode(string text)
     {
         byte[] barr = Encoding.UTF8.GetBytes(xorMessage(text));
-        string encode = Convert.ToBase64String(barr);
-        return encode;
+        return Convert.ToBase64String(barr);
     }
 
     /// <summary>

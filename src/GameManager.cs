@@ -120,7 +120,7 @@ public class GameManager : MonoBehaviour
         {
             var towerAi = towerAiList[i];
             var towerItemPrefab = TowerConfig.Instance.GetTowerItemByName(towerAi.towerAnim);
-            var towerItem = (GameObject)Instantiate(towerItemPrefab.gameObject, transform.position, Quaternion.identity);
+            var towerItem = Instantiate(towerItemPrefab.gameObject, transform.position, Quaternion.identity);
             towerItem.transform.parent = panelTower;
             towerItem.transform.localPosition = new Vector3(-i - i*0.15f, 0, 0);
 

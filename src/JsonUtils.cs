@@ -11,8 +11,7 @@ public class JsonUtils
 
         // A missing resource gives a null asset, and reading its text then throws.
         TextAsset asset = Resources.Load(from_file_txt, typeof(TextAsset)) as TextAsset;
-        T data = JsonReader.Deserialize<T>(asset.text);
-        return data;
+        return JsonReader.Deserialize<T>(asset.text);
     }
 
     public static string ExportDataString<T>(T inputDataObj)
@@ -22,7 +21,6 @@ public class JsonUtils
 
     public static T ParserDataFromJsonString<T>(string json)
     {
-        T data = JsonReader.Deserialize<T>(json);
-        return data;
+        return JsonReader.Deserialize<T>(json);
     }
 }

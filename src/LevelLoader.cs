@@ -9,8 +9,7 @@ public class LevelLoader : MonoBehaviour {
 		// The path is relative to a Resources folder and has no extension. If no asset is found,
 		// asset is null and reading its text throws.
 		TextAsset 	asset 	= Resources.Load(from_file_txt, typeof(TextAsset)) as TextAsset;
-		T			data 	= JsonReader.Deserialize<T>(asset.text);
-		return data;
+		return JsonReader.Deserialize<T>(asset.text);
 	}
 
 	// file tren disk
@@ -21,8 +20,7 @@ public class LevelLoader : MonoBehaviour {
 		StreamReader reader = new StreamReader(file);
 		string	tempData = reader.ReadToEnd();
 		reader.Close();
-		T data = JsonReader.Deserialize<T>(tempData);
-		return data;
+		return JsonReader.Deserialize<T>(tempData);
 	}
 	// export data ra
 	public static string ExportDataString <T>(T inputDataObj)
@@ -32,7 +30,6 @@ public class LevelLoader : MonoBehaviour {
 
 	public static T ParserDataFromJsonString <T>(string json)
 	{
-		T 			data 	= JsonReader.Deserialize<T>(json);
-		return data;
+		return JsonReader.Deserialize<T>(json);
 	}
 }

@@ -106,9 +106,8 @@ public class PanelUpgrade : MonoBehaviour
 		lbCost.text = towerUpgrade.cost.ToString() + EncryptManager.decode("VDEOB0A=");
 		
 		
-		string tmp = towerUpgrade.description;
 		// Fills the description's placeholders with this upgrade's raw values.
-		lbDescription.text = tmp.Replace(EncryptManager.decode("LxM8"), towerUpgrade.attack.ToString())
+		lbDescription.text = towerUpgrade.description.Replace(EncryptManager.decode("LxM8"), towerUpgrade.attack.ToString())
 								.Replace(EncryptManager.decode("LwA8"), towerUpgrade.range.ToString())
 								.Replace(EncryptManager.decode("LwYIMw=="), towerUpgrade.timeImpact.ToString())
 								.Replace(EncryptManager.decode("LwYAMw=="), towerUpgrade.timeAttack.ToString());

@@ -250,15 +250,13 @@ public class PopupSettings : MonoBehaviour
         {
             // Grey at 124/255, about 49%, marks reset as unavailable; both the button and its
             // scale effect are turned off.
-            Color color = new Color(124f / 255f, 124f / 255f, 124f / 255f);
-            buttonResetProgress.color = color;
+            buttonResetProgress.color = new Color(124f / 255f, 124f / 255f, 124f / 255f);
             buttonResetProgress.transform.parent.GetComponent<UIButton>().enabled = false;
             buttonResetProgress.transform.parent.GetComponent<UIButtonScale>().enabled = false;
         }
         else
         {
-            Color color = new Color(1f, 1f, 1f);
-            buttonResetProgress.color = color;
+            buttonResetProgress.color = new Color(1f, 1f, 1f);
             buttonResetProgress.transform.parent.GetComponent<UIButton>().enabled = true;
             buttonResetProgress.transform.parent.GetComponent<UIButtonScale>().enabled = true;
         }

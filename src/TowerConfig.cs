@@ -174,7 +174,6 @@ public class TowerConfig : MonoBehaviour
 	/// </summary>
 	public void SaveTower()
 	{
-		string results = LevelLoader.ExportDataString(towerData);
-		GameSharedPref.SaveTower(results);
+		GameSharedPref.SaveTower(LevelLoader.ExportDataString(towerData));
 	}
 }

@@ -134,12 +134,10 @@ public class TowerSound : MonoBehaviour
             case EnemySoundType.SuperTrooper:
                 // Range excludes the upper bound, so any index of the array can be picked and none
                 // is out of range.
-                string superSound = superTroopDeads[UnityEngine.Random.Range(0,superTroopDeads.Length)];
-                SoundManager.Instance.PlaySound(superSound, 0.8f);
+                SoundManager.Instance.PlaySound(superTroopDeads[UnityEngine.Random.Range(0,superTroopDeads.Length)], 0.8f);
                 break;
             case EnemySoundType.TheRunner:
-                string runnerSound = theRunnerDeads[UnityEngine.Random.Range(0,theRunnerDeads.Length)];
-                SoundManager.Instance.PlaySound(runnerSound, 0.8f);
+                SoundManager.Instance.PlaySound(theRunnerDeads[UnityEngine.Random.Range(0,theRunnerDeads.Length)], 0.8f);
                 break;
             // JammedJeep and SideHacker play no death sound.
             case EnemySoundType.JammedJeep:

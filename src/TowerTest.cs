@@ -25,8 +25,7 @@ public class TowerTest : MonoBehaviour
 			gun.rotation = Quaternion.Slerp (gun.rotation, lookRotation, Time.deltaTime * 30f);
 			float rotation;
 
-			Vector3 rot = gun.localEulerAngles;
-			Debug.Log (rot.z);
+			Debug.Log (gun.localEulerAngles.z);
 
 			// Each frame covers 10 degrees. For example, z = 95 rounds to 10 and gives frame 26,
 			// while z = 0 gives frame 36.

@@ -13,7 +13,7 @@ public static class Utils
     public static GameObject LoadPrefab(string name, bool resetPosition, bool resetScale, Transform parent)
     {
         GameObject prefab = Resources.Load(name, typeof(GameObject)) as GameObject;
-        GameObject go = (GameObject)Object.Instantiate(prefab, prefab.transform.position, prefab.transform.rotation);
+        GameObject go = Object.Instantiate(prefab, prefab.transform.position, prefab.transform.rotation);
         go.transform.parent = parent;
         if (resetPosition)
         {

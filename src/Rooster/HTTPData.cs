@@ -28,8 +28,7 @@ namespace Rooster
         /// </summary>
         public static string GenerateURL(Dictionary<string, string> data)
         {
-            string url = "?" + string.Join("&", data.Select(x => x.Key + "=" + x.Value).ToArray());
-            return url;
+            return "?" + string.Join("&", data.Select(x => x.Key + "=" + x.Value).ToArray());
         }
     }
 }

@@ -17,28 +17,22 @@ namespace Rooster
         /// </summary>
         public static T Spawn<T>(Transform transform, Vector3 position, Quaternion rotation) where T : Component
         {
-            Transform t = PoolManager.Pools[POOL_KEY].Spawn(transform, position, rotation);
-            T script = t.GetComponent<T>();
-            return script;
+            return PoolManager.Pools[POOL_KEY].Spawn(transform, position, rotation).GetComponent<T>();
         }
 
         public static T Spawn<T>(string prefapName, Vector3 position, Quaternion rotation) where T : Component
         {
-            Transform t = PoolManager.Pools[POOL_KEY].Spawn(prefapName, position, rotation);
-            T script = t.GetComponent<T>();
-            return script;
+            return PoolManager.Pools[POOL_KEY].Spawn(prefapName, position, rotation).GetComponent<T>();
         }
 
         public static Transform Spawn(string prefapName, Vector3 position, Quaternion rotation)
         {
-            Transform t = PoolManager.Pools[POOL_KEY].Spawn(prefapName, position, rotation);
-            return t;
+            return PoolManager.Pools[POOL_KEY].Spawn(prefapName, position, rotation);
         }
 
         public static Transform Spawn(Transform transform, Vector3 position, Quaternion rotation)
         {
-            Transform t = PoolManager.Pools[POOL_KEY].Spawn(transform, position, rotation);
-            return t;
+            return PoolManager.Pools[POOL_KEY].Spawn(transform, position, rotation);
         }
 
 
