@@ -1,6 +1,6 @@
 /// <summary>
-/// Scene, mode and music names and the package name. A scene that the first commit loads through an
-/// encoded literal uses the same decode call here.
+/// Scene, mode and music names and the package name. A scene that the scripts load through an encoded
+/// literal uses the same decode call here.
 /// </summary>
 public static class Constants
 {

@@ -5,7 +5,7 @@ using Rooster;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The rules the jobs rest on, called directly on the first commit's classes.</summary>
+/// <summary>The rules the game's tasks rest on, called directly on the game's classes.</summary>
 public class RuleTests : GameTest
 {
     static AchivementManager Achievements()
