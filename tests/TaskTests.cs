@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>One test for each task the game carries out, played through the console host where a player can do it.</summary>
-public class JobTests : GameTest
+public class TaskTests : GameTest
 {
     [Fact]
     public void LoadingAnimatesThenOpensMap()
